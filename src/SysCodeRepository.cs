@@ -19,7 +19,7 @@ public class SysCodeRepository : EfCoreRepository<PlatformDbContext, SysCode, lo
 
     public async Task<List<SysCode>> GetChildrenAsync(long? parentId, bool includeDetails = false, CancellationToken cancellationToken = default)
     {
-        var dbSet = includeDetails ? await GetDbSetAsync().ConfigureAwait(false) : await WithDetailsAsync().ConfigureAwait(false);
+        var dbSet = includeDetails ? await WithDetailsAsync().ConfigureAwait(false) : await GetDbSetAsync().ConfigureAwait(false);
         // Ties on SortIndex fall back to Id, so siblings sharing a position still come back in a
         // stable order.
         return await dbSet.Where(x => x.ParentId == parentId).OrderBy(x => x.SortIndex).ThenBy(x => x.Id).ToListAsync(GetCancellationToken(cancellationToken)).ConfigureAwait(false);
@@ -29,7 +29,7 @@ public class SysCodeRepository : EfCoreRepository<PlatformDbContext, SysCode, lo
     {
         if (standardCode.IsNullOrWhiteSpace())
         {
-            var dbSet = includeDetails ? await GetDbSetAsync().ConfigureAwait(false) : await WithDetailsAsync().ConfigureAwait(false);
+            var dbSet = includeDetails ? await WithDetailsAsync().ConfigureAwait(false) : await GetDbSetAsync().ConfigureAwait(false);
             // With a blank standardCode this returns the top-level entries themselves
             // (StandardCode equal to topStandardCode), not their children.
             return await dbSet.Where(x => x.TopStandardCode.Equals(topStandardCode) && x.StandardCode.Equals(topStandardCode))
@@ -40,7 +40,7 @@ public class SysCodeRepository : EfCoreRepository<PlatformDbContext, SysCode, lo
         var entity = await (await GetDbSetAsync().ConfigureAwait(false)).FirstOrDefaultAsync(x => x.TopStandardCode.Equals(topStandardCode) && x.StandardCode.Equals(standardCode), cancellationToken).ConfigureAwait(false);
         // Returns null, not an empty list, when no node matches topStandardCode and standardCode.
         if (entity == null) return null;
-        var dbSet2 = includeDetails ? await GetDbSetAsync().ConfigureAwait(false) : await WithDetailsAsync().ConfigureAwait(false);
+        var dbSet2 = includeDetails ? await WithDetailsAsync().ConfigureAwait(false) : await GetDbSetAsync().ConfigureAwait(false);
         return await dbSet2.Where(x => x.ParentId == entity.Id).OrderBy(x => x.SortIndex).ThenBy(x => x.Id)
             .ToListAsync(GetCancellationToken(cancellationToken)).ConfigureAwait(false);
     }
@@ -61,7 +61,7 @@ public class SysCodeRepository : EfCoreRepository<PlatformDbContext, SysCode, lo
 
     public async Task<List<SysCode>> GetAllChildrenWithParentCodeAsync(string code, long? parentId, bool includeDetails = false, CancellationToken cancellationToken = default)
     {
-        var dbSet = includeDetails ? await GetDbSetAsync().ConfigureAwait(false) : await WithDetailsAsync().ConfigureAwait(false);
+        var dbSet = includeDetails ? await WithDetailsAsync().ConfigureAwait(false) : await GetDbSetAsync().ConfigureAwait(false);
         // Prefix match on Code, e.g. code "01" matches "01", "0102" and "010305". The row whose Id
         // equals parentId is left out.
         return await dbSet.Where(ou => ou.Code.StartsWith(code) && ou.Id != parentId).OrderBy(x => x.SortIndex).ThenBy(x => x.Id)
