@@ -64,7 +64,7 @@ public class SysCodeRepository : EfCoreRepository<PlatformDbContext, SysCode, lo
         var dbSet = includeDetails ? await WithDetailsAsync().ConfigureAwait(false) : await GetDbSetAsync().ConfigureAwait(false);
         // Prefix match on Code, e.g. code "01" matches "01", "0102" and "010305". The row whose Id
         // equals parentId is left out.
-        return await dbSet.Where(ou => ou.Code.StartsWith(code) && ou.Id != parentId).OrderBy(x => x.SortIndex).ThenBy(x => x.Id)
+        return await dbSet.Where(x => x.Code.StartsWith(code) && x.Id != parentId).OrderBy(x => x.SortIndex).ThenBy(x => x.Id)
             .ToListAsync(GetCancellationToken(cancellationToken)).ConfigureAwait(false);
     }
 
